@@ -436,6 +436,8 @@ namespace AlriLia
                 }
                 else
                 {
+                    Printing.fileName = fileName;
+                    doFormatComments();
                     // The Services object must be alive while the database is open and while
                     // printing. Everything that uses Teigha runs inside this block.
                     using (Services services = new Services())

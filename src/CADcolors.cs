@@ -382,14 +382,13 @@ namespace AlriLia
             AcadColorPal[247] = Color.FromArgb(0, 127, 63, 79);
             AcadColorPal[248] = Color.FromArgb(0, 76, 0, 19);
             AcadColorPal[249] = Color.FromArgb(0, 76, 38, 47);
-            // Indices 250 to 255 form a grey ramp from black upward. The last two steps, 179 and
-            // 183, are only four apart, unlike the earlier steps of about 45.
+            // Indices 250 to 255 form a grey ramp from black upward in even steps of about 45.
             AcadColorPal[250] = Color.FromArgb(0, 0, 0, 0);
             AcadColorPal[251] = Color.FromArgb(0, 45, 45, 45);
             AcadColorPal[252] = Color.FromArgb(0, 91, 91, 91);
             AcadColorPal[253] = Color.FromArgb(0, 137, 137, 137);
-            AcadColorPal[254] = Color.FromArgb(0, 179, 179, 179);
-            AcadColorPal[255] = Color.FromArgb(0, 183, 183, 183);
+            AcadColorPal[254] = Color.FromArgb(0, 183, 183, 183);
+            AcadColorPal[255] = Color.FromArgb(0, 229, 229, 229);
         }
     }
 }

@@ -176,11 +176,10 @@ namespace AlriLia
 		    "1000:1" };        
 
         /// <summary>
-        /// This PrintDocument is static and is created again by every constructor. The most
-        /// recently built instance therefore owns it, and its PrintPage handler fires for that
+        /// Each instance has its own PrintDocument, so its PrintPage handler fires for that
         /// instance.
         /// </summary>
-        static System.Drawing.Printing.PrintDocument prDoc;
+        System.Drawing.Printing.PrintDocument prDoc;
 
         /// <summary>
         /// Cast to PlotType in PrintPage. doPrintNoShow always sets it to 1 before printing, so the
@@ -294,8 +293,8 @@ namespace AlriLia
             {
                 try
                 {
-                    // A later PrintPage can replace hPrintDevice without releasing the previous
-                    // one, so only the last device is disposed here.
+                    // Each PrintPage releases the previous device, so only the last one is left
+                    // to dispose here.
                     if (hPrintDevice != null) hPrintDevice.Dispose();
                     GC.SuppressFinalize(this);
                 }
@@ -444,7 +443,8 @@ namespace AlriLia
                     {
                         // The host services must be set before any database is created.
                         HostApplicationServices.Current = new HostAppServ(services);
-                        if (doFileOpen(fileName) == true)
+                        bool opened = doFileOpen(fileName);
+                        if (opened == true)
                         {
                             switch (layouts)
                             {
@@ -475,10 +475,13 @@ namespace AlriLia
                                     }
                                     break;
                             }
-                            // The reference is dropped before Services is disposed at the end of
-                            // the using block.
-                            database = null;
                         };
+                        // The database is disposed, whether or not the file opened, and the
+                        // reference dropped before Services is disposed at the end of the using
+                        // block. A file that did not open prints nothing and returns false.
+                        if (database != null) database.Dispose();
+                        database = null;
+                        if (opened == false) return false;
                     }
                 };
                 return true;
@@ -589,6 +592,14 @@ namespace AlriLia
         {
             // Always prints with PlotType 1, overwriting whatever was stored.
             whatToPrint = 1;
+            // An empty name keeps the default printer; the paper and source are looked up by name
+            // on the chosen printer.
+            if (printerSelected != "") prDoc.PrinterSettings.PrinterName = printerSelected;
+            prDoc.PrinterSettings.Copies = (short)numCopies;
+            foreach (PaperSize paperSize in prDoc.PrinterSettings.PaperSizes)
+                if (paperSize.PaperName == media) prDoc.DefaultPageSettings.PaperSize = paperSize;
+            foreach (PaperSource paperSource in prDoc.PrinterSettings.PaperSources)
+                if (paperSource.SourceName == mediaSource) prDoc.DefaultPageSettings.PaperSource = paperSource;
             prDoc.DefaultPageSettings.Landscape = printLandscape;
             prDoc.DefaultPageSettings.Margins.Left = marginLeft;
             prDoc.DefaultPageSettings.Margins.Right = marginRight;
@@ -636,8 +647,9 @@ namespace AlriLia
                         // a plot does, not the way the screen does.
                         hContext.SetPlotGeneration(true);
                         hContext.UseGsModel = true;
-                        // Create the context
+                        // Create the context, releasing the previous page's device
                         //
+                        if (hPrintDevice != null) hPrintDevice.Dispose();
                         hPrintDevice = LayoutHelperDevice.SetupActiveLayoutViews(hDevice, hContext);
                         // Set default background
                         hPrintDevice.BackgroundColor = Color.FromArgb(0, 255, 255, 255);
@@ -849,11 +861,10 @@ namespace AlriLia
                                     else
                                     {
                                         // The paper size is in millimetres and is divided by the
-                                        // scale to get drawing units. Left and top are subtracted
-                                        // from width and height, not added to them. For example,
-                                        // width 200, left 10 and scale 1/48 gives 9120.
-                                        dViewFieldWidth = (dWidth - dLeft) / dScale;
-                                        dViewFieldHeight = (dHeight - dTop) / dScale;
+                                        // scale to get drawing units. For example, width 200 and
+                                        // scale 1/48 gives 9600.
+                                        dViewFieldWidth = dWidth / dScale;
+                                        dViewFieldHeight = dHeight / dScale;
                                     }
                                     break;
                                 case PlotType.Extents:
@@ -879,8 +890,8 @@ namespace AlriLia
                                             }
                                             else
                                             {
-                                                dViewFieldWidth = (dWidth - dLeft) / dScale;
-                                                dViewFieldHeight = (dHeight - dTop) / dScale;
+                                                dViewFieldWidth = dWidth / dScale;
+                                                dViewFieldHeight = dHeight / dScale;
                                             }
                                         }
                                     }
@@ -895,8 +906,8 @@ namespace AlriLia
                                     }
                                     else
                                     {
-                                        dViewFieldWidth = (dWidth - dLeft) / dScale;
-                                        dViewFieldHeight = (dHeight - dTop) / dScale;
+                                        dViewFieldWidth = dWidth / dScale;
+                                        dViewFieldHeight = dHeight / dScale;
                                     }
                                     break;
                             }
@@ -1000,7 +1011,8 @@ namespace AlriLia
                     // The box always has the size of the text. When the stamp text is empty, a
                     // zero-size box is drawn. Any drawing error is swallowed so the page still
                     // prints.
-                    ev.Graphics.FillRectangle(new SolidBrush(pC), pX, pY, voiStringSize.Width, voiStringSize.Height);
+                    using (SolidBrush brush = new SolidBrush(pC))
+                        ev.Graphics.FillRectangle(brush, pX, pY, voiStringSize.Width, voiStringSize.Height);
                     ev.Graphics.DrawString(formattedComments, fnt, Brushes.White, pX, pY);
                 }
             }

@@ -25,7 +25,7 @@ namespace AlriLia.Tests
             Assert.Equal(Rgb(204, 102, 102), palette[13]);
             Assert.Equal(Rgb(0, 63, 255), palette[160]);
             Assert.Equal(Rgb(76, 38, 47), palette[249]);
-            Assert.Equal(Rgb(183, 183, 183), palette[255]);
+            Assert.Equal(Rgb(229, 229, 229), palette[255]);
         }
 
         [Fact]

@@ -71,13 +71,13 @@ namespace AlriLia.Tests
             return string.Join("\n", "0", "SECTION", "2", "OBJECTS", string.Join("\n", layouts), "0", "ENDSEC", "0", "EOF") + "\n";
         }
 
-        static void WriteSettings(int palette = 0, int scale = 0, double pu = 1, double du = 1, bool landscape = true, int margin = 0, string plotStyle = "")
+        static void WriteSettings(int palette = 0, int scale = 0, double pu = 1, double du = 1, bool landscape = true, int margin = 0, string plotStyle = "", int copies = 1, string media = "")
         {
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(PrintKey))
             {
                 object[] values = { "What", 0, "Palette", palette, "Landscape", landscape, "MarginL", margin, "MarginR", margin,
-                    "MarginT", margin, "MarginB", margin, "Media", "", "Source", "", "SelPrinter", "", "Scale", scale,
-                    "Pu", pu, "Du", du, "DefPS", plotStyle, "UsePS", plotStyle != "", "Copies", 1, "showFN", true,
+                    "MarginT", margin, "MarginB", margin, "Media", media, "Source", "", "SelPrinter", "", "Scale", scale,
+                    "Pu", pu, "Du", du, "DefPS", plotStyle, "UsePS", plotStyle != "", "Copies", copies, "showFN", true,
                     "showDT", false, "showSC", true, "showCL", true, "comTxt", "Rev A", "comPos", 4, "comCol", Color.Navy.ToArgb() };
                 for (int i = 0; i < values.Length; i += 2)
                     key.SetValue((string)values[i], values[i + 1]);
@@ -103,7 +103,7 @@ namespace AlriLia.Tests
             List<Page> pages = new List<Page>();
             using (Printing printing = new Printing())
             {
-                ((PrintDocument)Field(null, "prDoc")).PrintPage += (sender, ev) =>
+                ((PrintDocument)Field(printing, "prDoc")).PrintPage += (sender, ev) =>
                 {
                     LayoutHelperDevice device = (LayoutHelperDevice)Field(printing, "hPrintDevice");
                     View view = device.ActiveView;
@@ -141,7 +141,7 @@ namespace AlriLia.Tests
             int pages = 0;
             using (Printing printing = new Printing())
             {
-                ((PrintDocument)Field(null, "prDoc")).PrintPage += (sender, ev) => pages++;
+                ((PrintDocument)Field(printing, "prDoc")).PrintPage += (sender, ev) => pages++;
                 Assert.False(printing.doPrint(drawing, 2));
             }
             Assert.Equal(0, pages);
@@ -173,9 +173,11 @@ namespace AlriLia.Tests
         [Fact]
         public void RegistrySettingsReachThePage()
         {
-            WriteSettings(palette: 1, landscape: false, margin: 40);
+            WriteSettings(palette: 1, landscape: false, margin: 40, copies: 2, media: "A5");
             Page page = Print(1).Single();
             Assert.False(page.Settings.Landscape);
+            Assert.Equal(2, page.Settings.PrinterSettings.Copies);
+            Assert.Equal("A5", page.Settings.PaperSize.PaperName);
             Assert.Equal(new Margins(40, 40, 40, 40), page.Settings.Margins);
             Assert.Equal(new CADcolors().GreyScalePalette, page.Palette);
             Assert.Equal(RenderMode.Wireframe, page.Mode);
@@ -210,19 +212,20 @@ namespace AlriLia.Tests
         [Fact]
         public void FixedAndCustomScalesSizeTheFieldFromThePage()
         {
-            WriteSettings(scale: 9);
+            // The margins do not change the field: the scale holds on the printed area.
+            WriteSettings(scale: 9, margin: 40);
             Page page = Print(1).Single();
-            Assert.Equal((page.Bounds.Width - page.Bounds.Left) * 0.254 * 48 * 1.01, page.FieldWidth, 6);
-            Assert.Equal((page.Bounds.Height - page.Bounds.Top) * 0.254 * 48 * 1.01, page.FieldHeight, 6);
+            Assert.Equal(page.Bounds.Width * 0.254 * 48 * 1.01, page.FieldWidth, 6);
+            Assert.Equal(page.Bounds.Height * 0.254 * 48 * 1.01, page.FieldHeight, 6);
             Assert.Equal(new Point3d(200, 150, 0), page.Target);
 
             WriteSettings(scale: 1, pu: 1, du: 4);
             page = Print(1).Single();
-            Assert.Equal((page.Bounds.Width - page.Bounds.Left) * 0.254 * 4 * 1.01, page.FieldWidth, 6);
+            Assert.Equal(page.Bounds.Width * 0.254 * 4 * 1.01, page.FieldWidth, 6);
 
             WriteSettings(scale: 1, pu: 0, du: 4);
             page = Print(1).Single();
-            Assert.Equal((page.Bounds.Width - page.Bounds.Left) * 0.254 * 1.01, page.FieldWidth, 6);
+            Assert.Equal(page.Bounds.Width * 0.254 * 1.01, page.FieldWidth, 6);
         }
 
         [Fact]

@@ -271,8 +271,8 @@ namespace AlriLia
         /// Corners of the plot window. When both X values are 0, a Window plot falls back to
         /// Display.
         /// </summary>
-        Point3d winX = new Point3d();
-        Point3d winY = new Point3d();
+        Point3d winCorner1 = new Point3d();
+        Point3d winCorner2 = new Point3d();
 
         /// <summary>
         /// Settings are read before printing, so a missing key leaves the field defaults in place.
@@ -777,13 +777,12 @@ namespace AlriLia
                         double horzRes = ev.Graphics.DpiX;
                         double vertRes = ev.Graphics.DpiY;
                         double mmPerInch = 25.4;
-                        // inch100 is 0.254 mm, one logical printer unit. res100x is pixels per
-                        // millimetre; for example, 600 dpi gives about 23.6. Printer bounds
-                        // multiplied by inch100 give millimetres, and millimetres multiplied by
-                        // res gives device pixels.
+                        // inch100 is 0.254 mm, one logical printer unit; 600 dpi gives about 23.6
+                        // pixels per millimetre. Printer bounds multiplied by inch100 give
+                        // millimetres, and millimetres multiplied by pixelsPerMm give device pixels.
                         double inch100 = mmPerInch / 100.0;
-                        double res100x = horzRes / mmPerInch;
-                        double res100y = vertRes / mmPerInch;
+                        double pixelsPerMmX = horzRes / mmPerInch;
+                        double pixelsPerMmY = vertRes / mmPerInch;
 
                         // Get what to print
                         PlotType plotType = (PlotType)whatToPrint;
@@ -843,7 +842,7 @@ namespace AlriLia
                             double dViewFieldHeight = dViewHeight;
 
                             // Fall back to display when no window is set
-                            if (plotType == PlotType.Window && winX.X == 0.0 && winY.X == 0.0)
+                            if (plotType == PlotType.Window && winCorner1.X == 0.0 && winCorner2.X == 0.0)
                             {
                                 plotType = PlotType.Display;
                             }
@@ -897,12 +896,12 @@ namespace AlriLia
                                     }
                                     break;
                                 case PlotType.Window:
-                                    Point3d midPoint = new Point3d((winX.X + winY.X) * 0.5, (winX.Y + winY.Y) * 0.5, (winX.Z + winY.Z) * 0.5); ;
+                                    Point3d midPoint = new Point3d((winCorner1.X + winCorner2.X) * 0.5, (winCorner1.Y + winCorner2.Y) * 0.5, (winCorner1.Z + winCorner2.Z) * 0.5); ;
                                     viewCenter = midPoint;
                                     if (scaleIndex == 0)
                                     {
-                                        dViewFieldWidth = Math.Abs(winX.X - winY.X);
-                                        dViewFieldHeight = Math.Abs(winX.Y - winY.Y);
+                                        dViewFieldWidth = Math.Abs(winCorner1.X - winCorner2.X);
+                                        dViewFieldHeight = Math.Abs(winCorner1.Y - winCorner2.Y);
                                     }
                                     else
                                     {
@@ -922,10 +921,10 @@ namespace AlriLia
                         }
 
                         // Setup rectangle on screen of the image to render
-                        int x = (int)(dLeft * res100x);
-                        int width = (int)(dWidth * res100x);
-                        int y = (int)(dTop * res100y);
-                        int height = (int)(dHeight * res100y);
+                        int x = (int)(dLeft * pixelsPerMmX);
+                        int width = (int)(dWidth * pixelsPerMmX);
+                        int y = (int)(dTop * pixelsPerMmY);
+                        int height = (int)(dHeight * pixelsPerMmY);
                         Rectangle rect = new Rectangle(x, y, width, height);
                         hPrintDevice.OnSize(rect);
 
@@ -962,7 +961,7 @@ namespace AlriLia
                 {
                     float pX = 0, pY = 0;
                     Color pC = Color.FromArgb(comCol);
-                    SizeF voiStringSize = ev.Graphics.MeasureString(formattedComments, fnt);
+                    SizeF commentSize = ev.Graphics.MeasureString(formattedComments, fnt);
                     switch (comPos)
                     {
                         case 0:
@@ -972,36 +971,36 @@ namespace AlriLia
                         case 1:
                             // The centred and right positions are measured from 0 and use the
                             // width only, ignoring prect.Left and prect.Top.
-                            pX = (prect.Width - voiStringSize.Width) / 2;
+                            pX = (prect.Width - commentSize.Width) / 2;
                             pY = prect.Top;
                             break;
                         case 2:
-                            pX = prect.Width - voiStringSize.Width;
+                            pX = prect.Width - commentSize.Width;
                             pY = prect.Top;
                             break;
                         case 3:
                             pX = prect.Left;
-                            pY = (prect.Height - voiStringSize.Height) / 2;
+                            pY = (prect.Height - commentSize.Height) / 2;
                             break;
                         case 4:
-                            pX = (prect.Width - voiStringSize.Width) / 2;
-                            pY = (prect.Height - voiStringSize.Height) / 2;
+                            pX = (prect.Width - commentSize.Width) / 2;
+                            pY = (prect.Height - commentSize.Height) / 2;
                             break;
                         case 5:
-                            pX = prect.Width - voiStringSize.Width;
-                            pY = (prect.Height - voiStringSize.Height) / 2;
+                            pX = prect.Width - commentSize.Width;
+                            pY = (prect.Height - commentSize.Height) / 2;
                             break;
                         case 6:
                             pX = prect.Left;
-                            pY = prect.Height - voiStringSize.Height;
+                            pY = prect.Height - commentSize.Height;
                             break;
                         case 7:
-                            pX = (prect.Width - voiStringSize.Width) / 2;
-                            pY = prect.Height - voiStringSize.Height;
+                            pX = (prect.Width - commentSize.Width) / 2;
+                            pY = prect.Height - commentSize.Height;
                             break;
                         case 8:
-                            pX = prect.Width - voiStringSize.Width;
-                            pY = prect.Height - voiStringSize.Height;
+                            pX = prect.Width - commentSize.Width;
+                            pY = prect.Height - commentSize.Height;
                             break;
                         default:
                             pX = prect.Left;
@@ -1012,7 +1011,7 @@ namespace AlriLia
                     // zero-size box is drawn. Any drawing error is swallowed so the page still
                     // prints.
                     using (SolidBrush brush = new SolidBrush(pC))
-                        ev.Graphics.FillRectangle(brush, pX, pY, voiStringSize.Width, voiStringSize.Height);
+                        ev.Graphics.FillRectangle(brush, pX, pY, commentSize.Width, commentSize.Height);
                     ev.Graphics.DrawString(formattedComments, fnt, Brushes.White, pX, pY);
                 }
             }

@@ -547,8 +547,8 @@ namespace AlriLia
                     TmyLayout newLayout = new TmyLayout();
                     foreach (DBDictionaryEntry item in layouts)
                     {
-                        newLayout.Lid = (ObjectId)item.Value;
-                        newLayout.Name = (string)item.Key;
+                        newLayout.Lid = item.Value;
+                        newLayout.Name = item.Key;
                         // Model is placed at index 0 whatever its order in the dictionary, and the
                         // other layouts keep dictionary order. The match ignores case.
                         if (item.Key.ToUpper() == "MODEL")
@@ -590,8 +590,8 @@ namespace AlriLia
         //*********************************************************
         void doPrintNoShow()
         {
-            // Always prints with PlotType 1, overwriting whatever was stored.
-            whatToPrint = 1;
+            // Always prints the extents, overwriting whatever was stored.
+            whatToPrint = (int)PlotType.Extents;
             // An empty name keeps the default printer; the paper and source are looked up by name
             // on the chosen printer.
             if (printerSelected != "") prDoc.PrinterSettings.PrinterName = printerSelected;
@@ -882,10 +882,8 @@ namespace AlriLia
                                             regionExtents.TransformBy(worldToEye);
                                             if (scaleIndex == 0)
                                             {
-                                                Point3d maxPoint = regionExtents.GetMaximumPoint();
-                                                dViewFieldWidth = Math.Abs(maxPoint.X - regionExtents.GetMinimumPoint().X);
-                                                maxPoint = regionExtents.GetMaximumPoint();
-                                                dViewFieldHeight = Math.Abs(maxPoint.Y - regionExtents.GetMinimumPoint().Y);
+                                                dViewFieldWidth = Math.Abs(regionExtents.GetMaximumPoint().X - regionExtents.GetMinimumPoint().X);
+                                                dViewFieldHeight = Math.Abs(regionExtents.GetMaximumPoint().Y - regionExtents.GetMinimumPoint().Y);
                                             }
                                             else
                                             {
@@ -896,7 +894,7 @@ namespace AlriLia
                                     }
                                     break;
                                 case PlotType.Window:
-                                    Point3d midPoint = new Point3d((winCorner1.X + winCorner2.X) * 0.5, (winCorner1.Y + winCorner2.Y) * 0.5, (winCorner1.Z + winCorner2.Z) * 0.5); ;
+                                    Point3d midPoint = new Point3d((winCorner1.X + winCorner2.X) * 0.5, (winCorner1.Y + winCorner2.Y) * 0.5, (winCorner1.Z + winCorner2.Z) * 0.5);
                                     viewCenter = midPoint;
                                     if (scaleIndex == 0)
                                     {
@@ -944,7 +942,6 @@ namespace AlriLia
                         doPrintComments(ev);
                         // Clip bimaps to current printing area
                         ev.Graphics.Clip = new System.Drawing.Region(prect);
-                        Layout tmpLayout = (Layout)hPrintDevice.LayoutId.GetObject(OpenMode.ForRead);
                     }
                 }
             }
